@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class executeAnimation : MonoBehaviour
+{
+    public Animator sprites;
+    public Text screnText;
+    public GameObject[] buttons = new GameObject[2];
+    private winLose variable;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        variable = FindObjectOfType<winLose>();
+        // Reads the state the persistent winLose stored before loading this scene.
+        sprites.SetTrigger(variable.animationState);
+        screnText.text = variable.text;
+        // Button index 0 is next round, 1 retry, matching EndScren callers.
+        buttons[variable.button].SetActive(true);
+    }
+}
