@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 public static class Game
 {
+    private const float FrameLength = 1 / 60f;
     public static readonly Action[] Scenes = { Menu, BeforeFirstRound, RoundIntro, JoustResult, Joust, Score };
 
     public static void Main()
@@ -28,7 +29,7 @@ public static class Game
         AudioManager.instance = null;
         winLose.instance = null;
         Engine.Begin(Scenes, seed);
-        Engine.Frame(1 / 60f);
+        Engine.Frame(FrameLength);
     }
 
     // "wait SECONDS [KEY...]" runs frames of 1/60 s holding the keys; "click NAME" presses a shown button.
@@ -44,14 +45,14 @@ public static class Game
                 return;
             }
             typeof(UIelements).GetMethod(words[1]).Invoke(button, null);
-            Engine.Frame(1 / 60f);
+            Engine.Frame(FrameLength);
         }
         else if(words.Length >= 2 && words[0] == "wait")
         {
             KeyCode[] keys = words.Skip(2).Select(Enum.Parse<KeyCode>).ToArray();
             for(int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60); frames > 0 && !Engine.quit; frames--)
             {
-                Engine.Frame(1 / 60f, keys);
+                Engine.Frame(FrameLength, keys);
             }
         }
     }

@@ -69,6 +69,15 @@ namespace UnityEngine
         {
             return Engine.objects.FirstOrDefault(o => o.active && o.name == name);
         }
+
+        // Sends a message to this object's behaviours while the object lives.
+        internal void Send(string message, params object[] parameters)
+        {
+            foreach(MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList().Where(b => Engine.objects.Contains(this)))
+            {
+                behaviour.Send(message, parameters);
+            }
+        }
     }
 
     public class Component : Object
@@ -133,10 +142,7 @@ namespace UnityEngine
             elapsed += Time.deltaTime;
             foreach(var e in events.Where(e => e.time >= before && e.time < elapsed))
             {
-                foreach(MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>())
-                {
-                    behaviour.Send(e.function, e.parameter == null ? new object[0] : new object[] { e.parameter });
-                }
+                gameObject.Send(e.function, e.parameter == null ? new object[0] : new object[] { e.parameter });
             }
         }
     }
@@ -207,10 +213,7 @@ namespace UnityEngine
                     }
                     else if(touching.Add((a, b)))
                     {
-                        foreach(MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>())
-                        {
-                            behaviour.Send("OnTriggerEnter2D", b);
-                        }
+                        a.gameObject.Send("OnTriggerEnter2D", b);
                     }
                 }
             }
@@ -243,10 +246,7 @@ namespace UnityEngine
             scenes[index]();
             foreach(GameObject created in objects.Skip(before).ToList())
             {
-                foreach(MonoBehaviour behaviour in created.components.OfType<MonoBehaviour>().ToList().Where(b => objects.Contains(created)))
-                {
-                    behaviour.Send("Awake");
-                }
+                created.Send("Awake");
             }
             foreach(MonoBehaviour behaviour in Live<MonoBehaviour>())
             {
