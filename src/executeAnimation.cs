@@ -7,16 +7,16 @@ public class executeAnimation : MonoBehaviour
     public Animator sprites;
     public Text screnText;
     public GameObject[] buttons = new GameObject[2];
-    private winLose variable;
+    private winLose scene;
 
     // Start is called before the first frame update
     void Start()
     {
-        variable = FindObjectOfType<winLose>();
+        scene = FindObjectOfType<winLose>();
         // Reads the state the persistent winLose stored before loading this scene.
-        sprites.SetTrigger(variable.animationState);
-        screnText.text = variable.text;
+        sprites.SetTrigger(scene.animationState);
+        screnText.text = scene.text;
         // Button index 0 is next round, 1 retry, matching EndScren callers.
-        buttons[variable.button].SetActive(true);
+        buttons[scene.button].SetActive(true);
     }
 }
