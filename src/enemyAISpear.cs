@@ -13,7 +13,7 @@ public class enemyAISpear : MonoBehaviour
     private Vector3 initialPosition = new Vector3(-5.5f, 3f, 0);
 	private float screenLimit = 8.64f;
 	public int attackChance;
-	private int x;
+	private int attackRoll;
 	private countdown countdown;
 	private Vector3 attackPosition;
 	private winLose scene;
@@ -41,8 +41,8 @@ public class enemyAISpear : MonoBehaviour
 		}
 		else
 		{
-			// x is 1 to 10, so attackChance 3 means a 30% attack chance per glide.
-			if(x <= attackChance)
+			// attackRoll is 1 to 10, so attackChance 3 means a 30% attack chance per glide.
+			if(attackRoll <= attackChance)
 			{
 				// Below -3 the lance has reached the player and the round is lost.
 				if(transform.position.y < -3)
@@ -82,7 +82,7 @@ public class enemyAISpear : MonoBehaviour
         	trueDuration = duration * Vector2.Distance(initialPosition, attackPosition);
         	t = 0;
 		// Random.Range with ints excludes the upper bound, so 11 gives 1 to 10.
-		x = Random.Range(1, 11);
+		attackRoll = Random.Range(1, 11);
 	}
 
 	public void OnTriggerEnter2D(Collider2D collision) {
