@@ -46,7 +46,7 @@ public class AudioManager : MonoBehaviour
     public void Play(string name)
     {
         // An unknown name is ignored silently rather than throwing.
-        Sounds s = Array.Find(sounds, sounds => sounds.name == name);
+        Sounds s = Array.Find(sounds, sound => sound.name == name);
         if(s == null)
         {
             return;
