@@ -63,8 +63,7 @@ public class winLose : MonoBehaviour
         }
         if(level == 2)
         {
-            string roundNumber = (levelDif + 1).ToString();
-            FindObjectOfType<Text>().text = "ROUND " + roundNumber;
+            FindObjectOfType<Text>().text = "ROUND " + (levelDif + 1).ToString();
         }
         if(level == 5)
         {
