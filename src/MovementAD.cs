@@ -31,7 +31,7 @@ public class MovementAD : MonoBehaviour
             }
 
             // Out of range snaps to a fixed point, which also resets y to -4.5.
-            if(transform.position.x < -7.5)
+            if(transform.position.x < screenLimitLeft.x)
             {
                 transform.position = screenLimitLeft;
             }

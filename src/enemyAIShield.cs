@@ -36,7 +36,7 @@ public class enemyAIShield : MonoBehaviour
 	{
 
 		// At an edge the shield snaps inside and skips moving that frame.
-		if(transform.position.x < -7.5)
+		if(transform.position.x < screenLimitLeft.x)
 			{
 				transform.position = screenLimitLeft;
 			}
