@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class UIelements : MonoBehaviour
 {
     /// <summary>
-    /// First joust is not used by the methods shown.
+    /// Not read by any script.
     /// </summary>
     public int firstJoust;
 
