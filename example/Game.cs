@@ -50,7 +50,7 @@ public static class Game
         else if(words.Length >= 2 && words[0] == "wait")
         {
             KeyCode[] keys = words.Skip(2).Select(Enum.Parse<KeyCode>).ToArray();
-            for(int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60); frames > 0 && !Engine.quit; frames--)
+            for(int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / FrameLength); frames > 0 && !Engine.quit; frames--)
             {
                 Engine.Frame(FrameLength, keys);
             }
